@@ -152,4 +152,9 @@ public class JobTests : RoomTest {
         Play("Scissors", "PushTest2Btn");
         Assert.DoesNotContain("Scissors", Reload());
     }
+
+    [Fact]
+    public void FootButtonSoundPlaysBtnClip () {
+        Assert.Contains("AudioSource: BtnClip", Play("FootBtnSe"));
+    }
 }

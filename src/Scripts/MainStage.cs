@@ -663,7 +663,7 @@ public class MainStage : MonoBehaviour {
     }
 
     public void FootBtnSe(){
-        
+        GetComponent<AudioSource>().PlayOneShot(BtnClip);
     }
 
     
