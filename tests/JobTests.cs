@@ -119,6 +119,13 @@ public class JobTests : RoomTest {
         screen = Play("HakariInScissors");
         Assert.Contains("ItemBtn0: sprite Scissors", screen);
         Assert.Contains("HakariHari3: shown", screen);
+
+        //バーがいっぱいなら、はかりの上の物はそのまま残る
+        Play("PushItemBtn 0", "Hakari", "HintPanel1", "BottleOpener", "Driver", "USB", "PushFootBtns 0");
+        Play(KeyBoxCode);
+        screen = Play("DoorKey", "HakariInScissors");
+        Assert.Contains("GameMessageText: text これ以上は持ちきれない", screen);
+        Assert.DoesNotContain("HakariInScissors: hidden", screen);
     }
 
     [Fact]

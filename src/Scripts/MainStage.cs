@@ -462,25 +462,31 @@ public class MainStage : MonoBehaviour {
                     break;
 
                 case "HakariInScissors":
+                    if(!GetItem(0)){
+                        break;
+                    }
                     HakariInItem[1].SetActive(false);
                     HakariHari[3].SetActive(true);
                     HakariHari[1].SetActive(false);
 
-                    GetItem(0);
                     HakariInItemFlag = false;
                     break;
                 case "HakariInDriver":
+                    if(!GetItem(6)){
+                        break;
+                    }
                     HakariInItem[0].SetActive(false);
                     HakariHari[3].SetActive(true);
                     HakariHari[0].SetActive(false);
-                    GetItem(6);
                     HakariInItemFlag = false;
                     break;
                 case "HakariInBottleOpener":
+                    if(!GetItem(2)){
+                        break;
+                    }
                     HakariInItem[2].SetActive(false);
                     HakariHari[3].SetActive(true);
                     HakariHari[2].SetActive(false);
-                    GetItem(2);
                     HakariInItemFlag = false;
                     break;
                 case "DoorKey":
@@ -494,7 +500,7 @@ public class MainStage : MonoBehaviour {
         }
     }
 
-    private void GetItem(int ItemKey){
+    private bool GetItem(int ItemKey){
         int InItemFlag = 0;
 
         if(ItemKey==5){//ハカリ上置きからはかりを受け皿を持ってきたとき
@@ -514,7 +520,7 @@ public class MainStage : MonoBehaviour {
         }
         if(InItemFlag==0){
             ShowGameMessage("これ以上は持ちきれない");
-            return;
+            return false;
         }
        
         
@@ -539,6 +545,7 @@ public class MainStage : MonoBehaviour {
             DeleteItemListItem(7);
         }
         PlayerPrefs.SetInt(SaveItemName[ItemKey], 1);
+        return true;
     }
 
     public void PushItemBtn(int key){
