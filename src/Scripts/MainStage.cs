@@ -15,7 +15,7 @@ public class MainStage : MonoBehaviour {
     public GameObject SideBtns;
     public GameObject BackBtn;
     private Vector3 PreCameraPos;
-    private Vector3 PreCameRot;
+    private Vector3 PreCameraRot;
     private bool CameraZoomKey = false;
 
 
@@ -586,7 +586,7 @@ public class MainStage : MonoBehaviour {
     private void ShowBackBtn(){
         if(CameraZoomKey==true){
             PreCameraPos = this.transform.position;
-            PreCameRot = this.transform.rotation.eulerAngles;
+            PreCameraRot = this.transform.rotation.eulerAngles;
         }
         SideBtns.SetActive(false);
         BackBtn.SetActive(true);
@@ -604,7 +604,7 @@ public class MainStage : MonoBehaviour {
         if(key==0){
             if(CameraZoomKey==true){
                 this.transform.position = PreCameraPos;
-                this.transform.rotation = Quaternion.Euler(PreCameRot.x, PreCameRot.y, PreCameRot.z);
+                this.transform.rotation = Quaternion.Euler(PreCameraRot.x, PreCameraRot.y, PreCameraRot.z);
                 Camera.main.fieldOfView = 80;
                 CameraZoomKey = false;
                 KeyBoxObj.GetComponent<BoxCollider>().enabled = true;
