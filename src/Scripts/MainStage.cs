@@ -514,7 +514,7 @@ public class MainStage : MonoBehaviour {
                 ItemBtn[i].GetComponent<Image>().sprite = ItemSprites[ItemKey];
                 SelectItemNum = ItemKey;
                 Debug.Log(SelectItemNum+"を選択中");
-                ItemBtnWrap.transform.position =  new Vector3(ItemBtn[i].transform.position.x, ItemBtn[i].transform.position.y, ItemBtn[i].transform.position.z);
+                ItemBtnWrap.transform.position = ItemBtn[i].transform.position;
                 break;
             }
         }
@@ -554,7 +554,7 @@ public class MainStage : MonoBehaviour {
         }
 
         if(ItemListItemNo[key]!=-1){
-            ItemBtnWrap.transform.position =  new Vector3(ItemBtn[key].transform.position.x, ItemBtn[key].transform.position.y, ItemBtn[key].transform.position.z);
+            ItemBtnWrap.transform.position = ItemBtn[key].transform.position;
             SelectItemNum = ItemListItemNo[key];
         }
         Debug.Log(SelectItemNum+"を選択中");    
